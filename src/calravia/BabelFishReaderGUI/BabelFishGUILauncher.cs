@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Xml.XPath;
 using System.Runtime.InteropServices;
-using calravia.BabelFishReaderCore;
 
 namespace calravia.BabelFishReaderGUI
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using calravia.BabelFishReaderCore;
 using Janus.Windows.GridEX;
-using calravia.BabelFishExceptions;
 
 namespace calravia.BabelFishReaderGUI
 {

@@ -358,9 +358,9 @@ namespace calravia.BabelFishReaderGUI
         /// Maps true to InheritableBoolean.True and false to InheritableBoolean.False, never to the
         /// inherited state, for Janus properties that take the three-state type.
         /// </summary>
-        internal static InheritableBoolean BoolCastInheritableBoolean(bool value)
+        internal static Janus.Windows.UI.InheritableBoolean BoolCastInheritableBoolean(bool value)
         {
-            return (!value) ? InheritableBoolean.False : InheritableBoolean.True;
+            return (!value) ? Janus.Windows.UI.InheritableBoolean.False : Janus.Windows.UI.InheritableBoolean.True;
         }
         #endregion
     }
