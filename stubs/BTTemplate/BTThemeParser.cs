@@ -1,7 +1,9 @@
 /*
  * A small stand-in for the maker's theme library (BTTemplate), written from the calls the reader
  * GUI makes: it reads theme.xml from a theme zip and gives each control whose Tag names an element
- * of it (e.g. "standardForm/buttons") that element's colours and font.
+ * of it (e.g. "standardForm/buttons") that element's colours and font. Right to left: Mono does not
+ * mirror a form's layout (RightToLeftLayout), so there the form's Left- and Right-docked children
+ * swap sides instead (the navigation panel then sits on the right, as on Windows).
  */
 using System;
 using System.Drawing;
@@ -52,7 +54,19 @@ namespace BTTemplate
                 control.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
                 Form form = control as Form;
                 if (form != null)
+                {
                     form.RightToLeftLayout = true;
+                    if (Type.GetType("Mono.Runtime") != null)
+                    {
+                        foreach (Control child in form.Controls)
+                        {
+                            if (child.Dock == DockStyle.Left || child.Dock == DockStyle.Right)
+                                child.Dock = child.Dock == DockStyle.Left ? DockStyle.Right : DockStyle.Left;
+                        }
+                        // Mono does not lay out an AutoSize form whose size stays the same: do it here.
+                        form.LayoutEngine.Layout(form, new LayoutEventArgs(form, "Dock"));
+                    }
+                }
             }
         }
 

@@ -447,9 +447,13 @@ namespace Janus.Windows.UI.CommandBars
     /// </summary>
     public class UICommandBar : ToolStrip, ISupportInitialize
     {
-        /// <summary>Creates an empty bar without grip (bars cannot be dragged here), laid out by its rebar.</summary>
+        /// <summary>
+        /// Creates an empty bar without grip (bars cannot be dragged here), laid out by its rebar; the
+        /// System renderer paints the bar's BackColor (the default one paints its own gradient).
+        /// </summary>
         public UICommandBar()
         {
+            RenderMode = ToolStripRenderMode.System;
             Commands = new UICommandCollection(this);
             AutoSize = false;
             Dock = DockStyle.None;
@@ -458,6 +462,18 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>Raised when a command of the bar (or of one of its drop-downs) is clicked.</summary>
         public event CommandEventHandler CommandClick;
+
+        /// <summary>
+        /// Passes a colour set through Control (e.g. by a theme) on to the ToolStrip's own BackColor,
+        /// which Mono keeps apart (a non-virtual "new" property) and its renderer paints.
+        /// </summary>
+        protected override void OnBackColorChanged(EventArgs e)
+        {
+            base.OnBackColorChanged(e);
+            System.Reflection.PropertyInfo own = typeof(ToolStrip).GetProperty("BackColor", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly);
+            if (own != null)
+                own.SetValue(this, ((Control)this).BackColor);
+        }
 
         /// <summary>The bar's command instances.</summary>
         public UICommandCollection Commands { get; private set; }

@@ -824,7 +824,9 @@ namespace Janus.Windows.GridEX
                 object[] values = new object[base.Columns.Count];
                 List<GridEXColumn> childColumns = null;
                 int start = 0;
-                if (node.RowType == RowType.Record && node.Table == this.RootTable)
+                if (node.RowType == RowType.GroupHeader)
+                    values[0] = node.GroupText;  // the row holds the text it shows (painted across it)
+                else if (node.RowType == RowType.Record && node.Table == this.RootTable)
                 {
                     for (int c = 1; c < values.Length; c++)
                     {
