@@ -27,6 +27,8 @@ namespace LauncherHost
             dropWindow.AllowDrop = true;
             dropWindow.DragEnter += new DragEventHandler(DropWindow_DragEnter);
             dropWindow.DragDrop += new DragEventHandler(DropWindow_DragDrop);
+            dropWindow.StartPosition = FormStartPosition.Manual;
+            dropWindow.SetDesktopLocation(Screen.PrimaryScreen.WorkingArea.Right - dropWindow.Width, 0);
             dropWindow.Show();
 
             _launcher.BFGUIFormHasClosed += new BabelfishFormClosedEventHandler(Launcher_Closed);
@@ -99,7 +101,7 @@ namespace LauncherHost
                     case "core": Console.WriteLine("core: " + _launcher.getCoreVersion()); return;
                     case "gui": Console.WriteLine("gui: " + _launcher.getGUIVersion()); return;
                     case "close": _launcher.close(); break;
-                    case "quit": Application.Exit(); return;
+                    case "quit": _launcher.close(); Application.Exit(); return;
                     default: Console.WriteLine("unknown command: " + command); return;
                 }
                 Console.WriteLine(words[0] + ": done");

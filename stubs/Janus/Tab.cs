@@ -92,7 +92,14 @@ namespace Janus.Windows.UI.Tab
             bool shown = TabPages.Contains(page);
             if (!visible && shown)
             {
+                // Mono shows no page when the selected one is removed: select the first one left.
+                bool selected = SelectedTab == page;
                 TabPages.Remove(page);
+                if (selected && TabPages.Count > 0)
+                {
+                    SelectedIndex = -1;
+                    SelectedIndex = 0;
+                }
             }
             else if (visible && !shown)
             {
