@@ -166,23 +166,6 @@ namespace Janus.Windows.UI.CommandBars
                     bar.BuildItems();
             }
         }
-
-        /// <summary>Re-applies a changed definition to the bar commands of that Key that inherit from it.</summary>
-        internal void RefreshKey(string key)
-        {
-            foreach (UICommandBar bar in CommandBars)
-                RefreshKey(bar.Commands, key);
-        }
-
-        private static void RefreshKey(UICommandCollection commands, string key)
-        {
-            foreach (UICommand c in commands)
-            {
-                if (c.Key == key)
-                    c.ApplyToItems();
-                RefreshKey(c.Commands, key);
-            }
-        }
     }
 
     /// <summary>
@@ -349,15 +332,8 @@ namespace Janus.Windows.UI.CommandBars
             return own != InheritableBoolean.Default ? own : inherited;
         }
 
+        /// <summary>Shows a changed property on the command's items.</summary>
         private void Changed()
-        {
-            ApplyToItems();
-            UICommandManager manager = Owner as UICommandManager;
-            if (manager != null)
-                manager.RefreshKey(Key);
-        }
-
-        internal void ApplyToItems()
         {
             foreach (ToolStripItem item in items)
                 Apply(item);
