@@ -1725,7 +1725,9 @@ namespace calravia.BabelFishReaderGUI
             this.listView.Columns.Clear();
             this.listView.View = System.Windows.Forms.View.Tile;
 
-            // Create the imagelist for the list view
+            // Create the imagelist for the list view, disposing the one of the previous fill
+            if (this.listView.LargeImageList != null)
+                this.listView.LargeImageList.Dispose();
             ImageList imgList = new ImageList();
             imgList.ColorDepth = ColorDepth.Depth32Bit;
             imgList.ImageSize = bfUtils.LIST_VIEW_IMAGE_SIZE;
@@ -2625,17 +2627,19 @@ namespace calravia.BabelFishReaderGUI
         {
             try
             {
-                OpenFileDialog of = new OpenFileDialog();
-                of.Filter = "MHZ Files(*.mhz)|*.mhz";
-                DialogResult check = of.ShowDialog();
-                if (check == DialogResult.OK)
+                using (OpenFileDialog of = new OpenFileDialog())
                 {
-                    _interchangeMHZPath = of.FileName;
-                    gridEX1.Visible = false;
-                    listView.Visible = false;
-                    _isGatewayPreSelected = false;
+                    of.Filter = "MHZ Files(*.mhz)|*.mhz";
+                    DialogResult check = of.ShowDialog();
+                    if (check == DialogResult.OK)
+                    {
+                        _interchangeMHZPath = of.FileName;
+                        gridEX1.Visible = false;
+                        listView.Visible = false;
+                        _isGatewayPreSelected = false;
 
-                    this.LoadBabelFishReader(_tempPath, of.FileName, _logFilePath, _logLevel, _lang, null);
+                        this.LoadBabelFishReader(_tempPath, of.FileName, _logFilePath, _logLevel, _lang, null);
+                    }
                 }
             }
             catch (Exception ex)
@@ -2668,6 +2672,8 @@ namespace calravia.BabelFishReaderGUI
 
             //Populate the Gateway List
             cbSelGateway.Items.Clear();
+            if (cbSelGateway.ImageList != null)
+                cbSelGateway.ImageList.Dispose();
             cbSelGateway.ImageList = new ImageList();
 
             foreach (Object obj in _gatewayObjects)
@@ -3763,12 +3769,13 @@ namespace calravia.BabelFishReaderGUI
         /// <param name="fileName">the file to create</param>
         private void WriteObjectsOnXMLFile(List<calravia.common.babelfishreader.parse.Object> _oList, String fileName)
         {
+            XmlTextWriter xw = null;
             try
             {
                 if (_oList == null)
                     return;
 
-                XmlTextWriter xw = new XmlTextWriter(fileName, System.Text.Encoding.UTF8);
+                xw = new XmlTextWriter(fileName, System.Text.Encoding.UTF8);
                 xw.WriteStartDocument();
                 xw.WriteStartElement("draggedElements");
                 if (_gatewayObject != null)
@@ -3792,6 +3799,11 @@ namespace calravia.BabelFishReaderGUI
                     throw ex;
                 else
                     throw new BTException(string.Format(bfUtils.GetLocalizedString("WriteDragged", LocalizationContext.Exception), fileName));
+            }
+            finally
+            {
+                if (xw != null)
+                    xw.Close();
             }
         }
 

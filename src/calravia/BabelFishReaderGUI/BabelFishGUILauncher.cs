@@ -440,7 +440,7 @@ namespace calravia.BabelFishReaderGUI
         public void Activate()
         {
             bool focusSetted = false;
-            switch (this.BFGUIForm.GUIState)
+            switch (this.BFGUIForm == null ? BabelFishGUIState.Closed : this.BFGUIForm.GUIState)
             {
                 case BabelFishGUIState.Closed:
                     ShowDialog(_brandCode,

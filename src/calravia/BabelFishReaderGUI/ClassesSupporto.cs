@@ -101,12 +101,12 @@ namespace calravia.BabelFishReaderGUI
             // below to load the bitmaps.
             this._iconName = Path.GetFileName(IconFileName);
             this._visibleOnList = visibleOnList;
-            // The 24 and 32 pixel bitmaps come from the same file and are shared cache entries
-            // keyed by path and size, so objects with the same icon hold the same Image instances,
-            // and removing that path through bfUtils.SafeDisposeImages disposes them for all of
-            // these objects.
+            // The 24 pixel bitmap comes from the icon file and the 32 pixel one from the big icon
+            // file; both are shared cache entries keyed by path and size, so objects with the same
+            // icons hold the same Image instances, and removing that path through
+            // bfUtils.SafeDisposeImages disposes them for all of these objects.
             this._icon = bfUtils.SafeLoadImage(IconFileName, new Size(24, 24));
-            this._bigicon = bfUtils.SafeLoadImage(IconFileName, new Size(32, 32));
+            this._bigicon = bfUtils.SafeLoadImage(BigIconFileName, new Size(32, 32));
             this._passwordOpen = obj.PasswordOpen;
             this._KeyConfObjectList = obj.KeyConfObjectListProperty;
 

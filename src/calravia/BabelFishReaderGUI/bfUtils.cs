@@ -178,6 +178,7 @@ namespace calravia.BabelFishReaderGUI
             {
                 resultValue = guiResources[path] as Image;
             }
+            myIcon.Dispose();
             return resultValue;
 
 
