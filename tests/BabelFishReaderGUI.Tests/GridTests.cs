@@ -25,251 +25,163 @@ namespace BabelFishReaderGUI.Tests
         [Fact]
         public void DoubleClickOnAnObjectOpensAndClosesItsConfAndParRows()
         {
-            Gui.Run(delegate()
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters), delegate(Workspace ws, BabelFishGUI form)
             {
-                using (Workspace ws = new Workspace())
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters);
-                    try
-                    {
-                        GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
-                        Mouse(grid, "OnMouseDoubleClick", Cell(grid, "Kitchen ceiling", "Name"));
-                        List<string> lines = Lines(grid);
-                        int at = lines.IndexOf("Kitchen ceiling|Light actuator|Object|Bus group 0|Kitchen - Ground floor|Lighting|Ground floor line");
-                        Assert.Equal(new[] { "Configuration: Dimmer|Value: 1", "Parameter: Speed|Value: 3", "Configuration: Scene|Value: 2" }, lines.Skip(at + 1).Take(3));
-                        Assert.Equal(Names.Length + 3, lines.Count);
+                GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
+                Mouse(grid, "OnMouseDoubleClick", Cell(grid, "Kitchen ceiling", "Name"));
+                List<string> lines = Lines(grid);
+                int at = lines.IndexOf("Kitchen ceiling|Light actuator|Object|Bus group 0|Kitchen - Ground floor|Lighting|Ground floor line");
+                Assert.Equal(new[] { "Configuration: Dimmer|Value: 1", "Parameter: Speed|Value: 3", "Configuration: Scene|Value: 2" }, lines.Skip(at + 1).Take(3));
+                Assert.Equal(Names.Length + 3, lines.Count);
 
-                        Mouse(grid, "OnMouseDoubleClick", Cell(grid, "Kitchen ceiling", "Name"));
-                        Assert.Equal(Names, Shown(grid));
-                    }
-                    finally
-                    {
-                        form.Close();
-                    }
-                }
+                Mouse(grid, "OnMouseDoubleClick", Cell(grid, "Kitchen ceiling", "Name"));
+                Assert.Equal(Names, Shown(grid));
             });
         }
 
         [Fact]
         public void GroupButtonsNestGroupRowsInTheOrderChosen()
         {
-            Gui.Run(delegate()
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters), delegate(Workspace ws, BabelFishGUI form)
             {
-                using (Workspace ws = new Workspace())
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters);
-                    try
-                    {
-                        GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
-                        Gui.Click(Gui.Get<UICommand>(form, "Rooms1"));
-                        Gui.Click(Gui.Get<UICommand>(form, "Systems1"));
-                        Gui.Click(Gui.Get<UICommand>(form, "ObjectName1"));
-                        Assert.Equal(new[] { "Room: Bedroom - First floor (2)", "System: Lighting (1)", "Key object: Light actuator (1)", "Bedroom light",
-                            "System: Shutters (1)", "Key object: Shutter actuator (1)", "Bedroom shutter", "Room: Kitchen - Ground floor (2)" },
-                            Shown(grid).Take(8));
+                GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
+                Gui.Click(Gui.Get<UICommand>(form, "Rooms1"));
+                Gui.Click(Gui.Get<UICommand>(form, "Systems1"));
+                Gui.Click(Gui.Get<UICommand>(form, "ObjectName1"));
+                Assert.Equal(new[] { "Room: Bedroom - First floor (2)", "System: Lighting (1)", "Key object: Light actuator (1)", "Bedroom light",
+                    "System: Shutters (1)", "Key object: Shutter actuator (1)", "Bedroom shutter", "Room: Kitchen - Ground floor (2)" },
+                    Shown(grid).Take(8));
 
-                        // Rooms off: the systems become the outer level.
-                        Gui.Click(Gui.Get<UICommand>(form, "Rooms1"));
-                        Assert.Equal(new[] { "System: Heating (1)", "Key object: Thermostat (1)", "Living room thermostat", "System: Lighting (3)" },
-                            Shown(grid).Take(4));
-                        Assert.Equal(new[] { false, true, false, false, true }, Checks(form));
-                    }
-                    finally
-                    {
-                        form.Close();
-                    }
-                }
+                // Rooms off: the systems become the outer level.
+                Gui.Click(Gui.Get<UICommand>(form, "Rooms1"));
+                Assert.Equal(new[] { "System: Heating (1)", "Key object: Thermostat (1)", "Living room thermostat", "System: Lighting (3)" },
+                    Shown(grid).Take(4));
+                Assert.Equal(new[] { false, true, false, false, true }, Checks(form));
             });
         }
 
         [Fact]
         public void GroupsNeedLinkedBusShowAnObjectUnderEachOfItsGroupsAndGoWithLinkedBus()
         {
-            Gui.Run(delegate()
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters), delegate(Workspace ws, BabelFishGUI form)
             {
-                using (Workspace ws = new Workspace())
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters);
-                    try
-                    {
-                        GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
-                        Assert.Equal("Group by linked bus first", Gui.MessageOf(() => Gui.Click(Gui.Get<UICommand>(form, "Groups1"))));
-                        Assert.Equal(new[] { false, false, false, false, false }, Checks(form));
-                        Assert.Equal(Names, Shown(grid));
+                GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
+                Assert.Equal("Group by linked bus first", Gui.MessageOf(() => Gui.Click(Gui.Get<UICommand>(form, "Groups1"))));
+                Assert.Equal(new[] { false, false, false, false, false }, Checks(form));
+                Assert.Equal(Names, Shown(grid));
 
-                        Gui.Click(Gui.Get<UICommand>(form, "LinkedBus1"));
-                        Gui.Click(Gui.Get<UICommand>(form, "Groups1"));
-                        Assert.Equal(new[] { "Bus group: Bus group 0 (10)",
-                            "Group: Downstairs (3)", "Kitchen ceiling", "Kitchen switch", "Living room thermostat",
-                            "Group: Night (3)", "Living room thermostat", "Bedroom light", "Bedroom shutter",
-                            "Group: No group (4)", "House gateway", "Ground floor coupler", "First floor coupler", "Living room shutter" }, Shown(grid));
-                        Assert.Equal(new[] { true, false, false, true, false }, Checks(form));
+                Gui.Click(Gui.Get<UICommand>(form, "LinkedBus1"));
+                Gui.Click(Gui.Get<UICommand>(form, "Groups1"));
+                Assert.Equal(new[] { "Bus group: Bus group 0 (10)",
+                    "Group: Downstairs (3)", "Kitchen ceiling", "Kitchen switch", "Living room thermostat",
+                    "Group: Night (3)", "Living room thermostat", "Bedroom light", "Bedroom shutter",
+                    "Group: No group (4)", "House gateway", "Ground floor coupler", "First floor coupler", "Living room shutter" }, Shown(grid));
+                Assert.Equal(new[] { true, false, false, true, false }, Checks(form));
 
-                        // LinkedBus off also drops the Groups level.
-                        Gui.Click(Gui.Get<UICommand>(form, "LinkedBus1"));
-                        Assert.Equal(Names, Shown(grid));
-                        Assert.Equal(new[] { false, false, false, false, false }, Checks(form));
-                    }
-                    finally
-                    {
-                        form.Close();
-                    }
-                }
+                // LinkedBus off also drops the Groups level.
+                Gui.Click(Gui.Get<UICommand>(form, "LinkedBus1"));
+                Assert.Equal(Names, Shown(grid));
+                Assert.Equal(new[] { false, false, false, false, false }, Checks(form));
             });
         }
 
         [Fact]
         public void HeaderClickSortsAndTogglesAndTheIconColumnSortsByIconName()
         {
-            Gui.Run(delegate()
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters), delegate(Workspace ws, BabelFishGUI form)
             {
-                using (Workspace ws = new Workspace())
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters);
-                    try
-                    {
-                        GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
-                        Gui.Click(Gui.Get<UICommand>(form, "ViewHidden1"));
-                        string[] hidden = { "Garden gateway", "Garden lamp", "Garden switch", "Bus monitor" };
+                GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
+                Gui.Click(Gui.Get<UICommand>(form, "ViewHidden1"));
+                string[] hidden = { "Garden gateway", "Garden lamp", "Garden switch", "Bus monitor" };
 
-                        // The forbidden icons of the hidden objects sort after the enabled ones, then before them.
-                        HeaderClick(grid, "Icon");
-                        Assert.Equal(Names.Concat(hidden), Shown(grid));
-                        Assert.Equal("Icon \u25B2", Header(grid, "Icon"));
-                        HeaderClick(grid, "Icon");
-                        Assert.Equal(hidden.Concat(Names), Shown(grid));
-                        Assert.Equal("Icon \u25BC", Header(grid, "Icon"));
+                // The forbidden icons of the hidden objects sort after the enabled ones, then before them.
+                HeaderClick(grid, "Icon");
+                Assert.Equal(Names.Concat(hidden), Shown(grid));
+                Assert.Equal("Icon \u25B2", Header(grid, "Icon"));
+                HeaderClick(grid, "Icon");
+                Assert.Equal(hidden.Concat(Names), Shown(grid));
+                Assert.Equal("Icon \u25BC", Header(grid, "Icon"));
 
-                        List<string> sorted = Names.Concat(hidden).OrderBy(n => n, StringComparer.CurrentCultureIgnoreCase).ToList();
-                        HeaderClick(grid, "Name");
-                        Assert.Equal(sorted, Shown(grid));
-                        Assert.Equal("Icon", Header(grid, "Icon"));
-                        Assert.Equal("Name \u25B2", Header(grid, "Name"));
-                        HeaderClick(grid, "Name");
-                        sorted.Reverse();
-                        Assert.Equal(sorted, Shown(grid));
-                        Assert.Equal("Name \u25BC", Header(grid, "Name"));
-                    }
-                    finally
-                    {
-                        form.Close();
-                    }
-                }
+                List<string> sorted = Names.Concat(hidden).OrderBy(n => n, StringComparer.CurrentCultureIgnoreCase).ToList();
+                HeaderClick(grid, "Name");
+                Assert.Equal(sorted, Shown(grid));
+                Assert.Equal("Icon", Header(grid, "Icon"));
+                Assert.Equal("Name \u25B2", Header(grid, "Name"));
+                HeaderClick(grid, "Name");
+                sorted.Reverse();
+                Assert.Equal(sorted, Shown(grid));
+                Assert.Equal("Name \u25BC", Header(grid, "Name"));
             });
         }
 
         [Fact]
         public void ClickOnABusGroupCellShowsOnlyThatBusGroupsTree()
         {
-            Gui.Run(delegate()
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters), delegate(Workspace ws, BabelFishGUI form)
             {
-                using (Workspace ws = new Workspace())
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters);
-                    try
-                    {
-                        GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
-                        TreeView tree = Gui.Get<TreeView>(form, "treeViewBus");
-                        string all = "Bus group 0[Main bus[Ground floor line,First floor line]],Bus group 1[Garden bus]";
-                        Click(grid, Cell(grid, "Kitchen ceiling", "Room"));
-                        Assert.Equal(all, Tree(tree.Nodes));
+                GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
+                TreeView tree = Gui.Get<TreeView>(form, "treeViewBus");
+                string all = "Bus group 0[Main bus[Ground floor line,First floor line]],Bus group 1[Garden bus]";
+                Click(grid, Cell(grid, "Kitchen ceiling", "Room"));
+                Assert.Equal(all, Tree(tree.Nodes));
 
-                        Click(grid, Cell(grid, "Kitchen ceiling", "Bus group"));
-                        Assert.Equal("Bus group 0[Main bus[Ground floor line,First floor line]]", Tree(tree.Nodes));
-                        Assert.Equal("uiTabPageBus", Gui.Get<Janus.Windows.UI.Tab.UITab>(form, "uiTab1").SelectedTab.Name);
-                    }
-                    finally
-                    {
-                        form.Close();
-                    }
-                }
+                Click(grid, Cell(grid, "Kitchen ceiling", "Bus group"));
+                Assert.Equal("Bus group 0[Main bus[Ground floor line,First floor line]]", Tree(tree.Nodes));
+                Assert.Equal("uiTabPageBus", Gui.Get<Janus.Windows.UI.Tab.UITab>(form, "uiTab1").SelectedTab.Name);
             });
         }
 
         [Fact]
         public void DraggingSelectedRowsWritesTheGatewayThenTheObjectsAndAnUntakenDragDeletesTheFile()
         {
-            Gui.Run(delegate()
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters), delegate(Workspace ws, BabelFishGUI form)
             {
-                using (Workspace ws = new Workspace())
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters);
-                    try
-                    {
-                        GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
-                        Click(grid, Cell(grid, "Kitchen ceiling", "Name"));
-                        grid.Rows[Row(grid, "Living room thermostat")].Selected = true;
-                        string[] dragged = DragFrom(form, ws, grid, "Kitchen ceiling");
+                GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
+                Click(grid, Cell(grid, "Kitchen ceiling", "Name"));
+                grid.Rows[Row(grid, "Living room thermostat")].Selected = true;
+                string[] dragged = DragFrom(form, ws, grid, "Kitchen ceiling");
 
-                        Assert.Matches(@"^dragged_objects_\d{8}_\d{6}\.\d{3}\.xml$", Path.GetFileName(dragged[0]));
-                        Assert.Equal(new[] { "gateway 100", "10 Dimmer=1(Speed=3) Scene=2", "12 Setpoint=21(Hysteresis=0.5)" }, Devices(dragged[1]));
-                        Assert.False(File.Exists(dragged[0]));
-                    }
-                    finally
-                    {
-                        form.Close();
-                    }
-                }
+                Assert.Matches(@"^dragged_objects_\d{8}_\d{6}\.\d{3}\.xml$", Path.GetFileName(dragged[0]));
+                Assert.Equal(new[] { "gateway 100", "10 Dimmer=1(Speed=3) Scene=2", "12 Setpoint=21(Hysteresis=0.5)" }, Devices(dragged[1]));
+                Assert.False(File.Exists(dragged[0]));
             });
         }
 
         [Fact]
         public void DragWritesEachSelectedObjectOnceAndNeverAHiddenOne()
         {
-            Gui.Run(delegate()
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters), delegate(Workspace ws, BabelFishGUI form)
             {
-                using (Workspace ws = new Workspace())
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters);
-                    try
-                    {
-                        GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
-                        Gui.Click(Gui.Get<UICommand>(form, "ViewHidden1"));
-                        Gui.Click(Gui.Get<UICommand>(form, "LinkedBus1"));
-                        Gui.Click(Gui.Get<UICommand>(form, "Groups1"));
-                        Assert.Equal(2, Shown(grid).Count(n => n == "Living room thermostat"));
-                        Assert.Contains("Bus monitor", Shown(grid));
-                        grid.SelectAll();
-                        string[] dragged = DragFrom(form, ws, grid, "Kitchen ceiling");
+                GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
+                Gui.Click(Gui.Get<UICommand>(form, "ViewHidden1"));
+                Gui.Click(Gui.Get<UICommand>(form, "LinkedBus1"));
+                Gui.Click(Gui.Get<UICommand>(form, "Groups1"));
+                Assert.Equal(2, Shown(grid).Count(n => n == "Living room thermostat"));
+                Assert.Contains("Bus monitor", Shown(grid));
+                grid.SelectAll();
+                string[] dragged = DragFrom(form, ws, grid, "Kitchen ceiling");
 
-                        Assert.Equal(new[] { "gateway 100", "10", "11", "12", "30", "31", "100", "20", "21", "13" },
-                            Ids(dragged[1]));
-                    }
-                    finally
-                    {
-                        form.Close();
-                    }
-                }
+                Assert.Equal(new[] { "gateway 100", "10", "11", "12", "30", "31", "100", "20", "21", "13" },
+                    Ids(dragged[1]));
             });
         }
 
         [Fact]
         public void ListTilesDragTheirDraggableObjects()
         {
-            Gui.Run(delegate()
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters), delegate(Workspace ws, BabelFishGUI form)
             {
-                using (Workspace ws = new Workspace())
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters);
-                    try
-                    {
-                        Gui.Click(Gui.Get<UICommand>(form, "ViewHidden1"));
-                        Gui.Click(Gui.Get<UICommand>(form, "ListView1"));
-                        ListView list = Gui.Get<ListView>(form, "listView");
-                        Assert.Contains("Bus monitor", list.Items.Cast<ListViewItem>().Select(i => i.Text));
-                        foreach (ListViewItem item in list.Items)
-                            item.Selected = true;
-                        string[] dragged = Gui.Drag(form, ws.Dragged, () => Gui.Call(list, "OnItemDrag", new ItemDragEventArgs(MouseButtons.Left, list.Items[0])));
+                Gui.Click(Gui.Get<UICommand>(form, "ViewHidden1"));
+                Gui.Click(Gui.Get<UICommand>(form, "ListView1"));
+                ListView list = Gui.Get<ListView>(form, "listView");
+                Assert.Contains("Bus monitor", list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                foreach (ListViewItem item in list.Items)
+                    item.Selected = true;
+                string[] dragged = Gui.Drag(form, ws.Dragged, () => Gui.Call(list, "OnItemDrag", new ItemDragEventArgs(MouseButtons.Left, list.Items[0])));
 
-                        Assert.Equal(new[] { "gateway 100", "100", "20", "21", "10", "11", "12", "13", "30", "31" },
-                            Ids(dragged[1]));
-                        Assert.False(File.Exists(dragged[0]));
-                    }
-                    finally
-                    {
-                        form.Close();
-                    }
-                }
+                Assert.Equal(new[] { "gateway 100", "100", "20", "21", "10", "11", "12", "13", "30", "31" },
+                    Ids(dragged[1]));
+                Assert.False(File.Exists(dragged[0]));
             });
         }
 

@@ -83,6 +83,23 @@ namespace BabelFishReaderGUI.Tests
             return form;
         }
 
+        /// <summary>
+        /// In a fresh workspace on an STA thread, opens the window with the opener, runs the body on it
+        /// and closes it, even when the body fails.
+        /// </summary>
+        public static void WithWindow(Func<Workspace, BabelFishGUI> open, Action<Workspace, BabelFishGUI> body)
+        {
+            Run(delegate()
+            {
+                using (Workspace ws = new Workspace())
+                {
+                    BabelFishGUI form = open(ws);
+                    try { body(ws, form); }
+                    finally { form.Close(); }
+                }
+            });
+        }
+
         /// <summary>Reads a private field.</summary>
         public static T Get<T>(object target, string field)
         {

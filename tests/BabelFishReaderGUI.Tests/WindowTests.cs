@@ -187,51 +187,35 @@ namespace BabelFishReaderGUI.Tests
         [Fact]
         public void WhenBothListsAreGivenOnlyTheAllowedOneCounts()
         {
-            using (Workspace ws = new Workspace())
+            Gui.WithWindow(ws => Gui.Open(ws, Filters(ws, "1001,1002", "1001")), delegate(Workspace ws, BabelFishGUI form)
             {
-                Gui.Run(delegate()
-                {
-                    BabelFishGUI form = Gui.Open(ws, Filters(ws, "1001,1002", "1001"));
-                    try
-                    {
-                        Assert.Equal("Gateway Configuration Reader - NORMAL - sample", form.Text);
-                        Assert.Equal(new[] { "Bedroom light", "Garden lamp", "Garden switch", "Kitchen ceiling", "Kitchen switch" }, Names(form));
-                    }
-                    finally { form.Close(); }
-                });
-            }
+                Assert.Equal("Gateway Configuration Reader - NORMAL - sample", form.Text);
+                Assert.Equal(new[] { "Bedroom light", "Garden lamp", "Garden switch", "Kitchen ceiling", "Kitchen switch" }, Names(form));
+            });
         }
 
         [Fact]
         public void TwoGatewaysAskForOneAndSelectShowsWhatItSees()
         {
-            using (Workspace ws = new Workspace())
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.Filters), delegate(Workspace ws, BabelFishGUI form)
             {
-                Gui.Run(delegate()
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.Filters);
-                    try
-                    {
-                        UIComboBox combo = Gui.Get<UIComboBox>(form, "cbSelGateway");
-                        UIButton select = Gui.Get<UIButton>(form, "btnSelezionaGateway");
-                        Assert.Equal("Gateway Configuration Reader - STEPGATEWAY - sample", form.Text);
-                        Assert.Same(Gui.Get<UITabPage>(form, "uiTabPageSelectGateway"), Gui.Get<UITab>(form, "uiTab1").SelectedTab);
-                        Assert.Equal(new[] { "IP gateway - House gateway - (IP gateway)", "Radio gateway - Garden gateway - (Radio gateway)" },
-                            Texts(combo));
-                        Assert.Equal(new[] { 0, 1 }, ((ComboBox)combo).Items.Cast<UIComboBoxItem>().Select(i => i.ImageIndex).ToArray());
-                        Assert.Equal(2, combo.ImageList.Images.Count);
+                UIComboBox combo = Gui.Get<UIComboBox>(form, "cbSelGateway");
+                UIButton select = Gui.Get<UIButton>(form, "btnSelezionaGateway");
+                Assert.Equal("Gateway Configuration Reader - STEPGATEWAY - sample", form.Text);
+                Assert.Same(Gui.Get<UITabPage>(form, "uiTabPageSelectGateway"), Gui.Get<UITab>(form, "uiTab1").SelectedTab);
+                Assert.Equal(new[] { "IP gateway - House gateway - (IP gateway)", "Radio gateway - Garden gateway - (Radio gateway)" },
+                    Texts(combo));
+                Assert.Equal(new[] { 0, 1 }, ((ComboBox)combo).Items.Cast<UIComboBoxItem>().Select(i => i.ImageIndex).ToArray());
+                Assert.Equal(2, combo.ImageList.Images.Count);
 
-                        Assert.Equal("Choose a gateway first", Gui.MessageOf(select.PerformClick));
+                Assert.Equal("Choose a gateway first", Gui.MessageOf(select.PerformClick));
 
-                        combo.SelectedIndex = 1;
-                        select.PerformClick();
-                        Application.DoEvents();
-                        Assert.Equal(new[] { "Garden gateway", "Garden lamp", "Garden switch" }, Names(form));
-                        Assert.Same(Gui.Get<UITabPage>(form, "uiTabPageBus"), Gui.Get<UITab>(form, "uiTab1").SelectedTab);
-                    }
-                    finally { form.Close(); }
-                });
-            }
+                combo.SelectedIndex = 1;
+                select.PerformClick();
+                Application.DoEvents();
+                Assert.Equal(new[] { "Garden gateway", "Garden lamp", "Garden switch" }, Names(form));
+                Assert.Same(Gui.Get<UITabPage>(form, "uiTabPageBus"), Gui.Get<UITab>(form, "uiTab1").SelectedTab);
+            });
         }
 
         [Fact]
@@ -259,148 +243,108 @@ namespace BabelFishReaderGUI.Tests
         [Fact]
         public void ListViewShowsTilesAndGridViewReturns()
         {
-            using (Workspace ws = new Workspace())
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters), delegate(Workspace ws, BabelFishGUI form)
             {
-                Gui.Run(delegate()
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters);
-                    try
-                    {
-                        ListView list = Gui.Get<ListView>(form, "listView");
-                        GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
-                        Gui.Click(Gui.Get<UICommand>(form, "ListView1"));
-                        Assert.True(list.Visible);
-                        Assert.False(grid.Visible);
-                        Assert.True(((ToolStripMenuItem)Item(form, "ListView1")).Checked);
-                        Assert.False(((ToolStripMenuItem)Item(form, "GridView1")).Checked);
-                        Assert.False(Item(form, "LinkedBus1").Enabled);
-                        Assert.Equal(System.Windows.Forms.View.Tile, list.View);
-                        Assert.Equal(new Size(32, 32), list.LargeImageList.ImageSize);
-                        Assert.Equal(SeenBy100, list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(n => n, StringComparer.Ordinal).ToArray());
-                        ListViewItem ceiling = list.Items.Cast<ListViewItem>().Single(i => i.Text == "Kitchen ceiling");
-                        Assert.Equal("Light actuator", ceiling.SubItems[1].Text);
-                        Assert.NotNull(list.LargeImageList.Images[ceiling.ImageKey]);
+                ListView list = Gui.Get<ListView>(form, "listView");
+                GridEX grid = Gui.Get<GridEX>(form, "gridEX1");
+                Gui.Click(Gui.Get<UICommand>(form, "ListView1"));
+                Assert.True(list.Visible);
+                Assert.False(grid.Visible);
+                Assert.True(((ToolStripMenuItem)Item(form, "ListView1")).Checked);
+                Assert.False(((ToolStripMenuItem)Item(form, "GridView1")).Checked);
+                Assert.False(Item(form, "LinkedBus1").Enabled);
+                Assert.Equal(System.Windows.Forms.View.Tile, list.View);
+                Assert.Equal(new Size(32, 32), list.LargeImageList.ImageSize);
+                Assert.Equal(SeenBy100, list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(n => n, StringComparer.Ordinal).ToArray());
+                ListViewItem ceiling = list.Items.Cast<ListViewItem>().Single(i => i.Text == "Kitchen ceiling");
+                Assert.Equal("Light actuator", ceiling.SubItems[1].Text);
+                Assert.NotNull(list.LargeImageList.Images[ceiling.ImageKey]);
 
-                        Gui.Click(Gui.Get<UICommand>(form, "GridView1"));
-                        Assert.False(list.Visible);
-                        Assert.True(grid.Visible);
-                        Assert.False(((ToolStripMenuItem)Item(form, "ListView1")).Checked);
-                        Assert.True(((ToolStripMenuItem)Item(form, "GridView1")).Checked);
-                        Assert.True(Item(form, "LinkedBus1").Enabled);
-                    }
-                    finally { form.Close(); }
-                });
-            }
+                Gui.Click(Gui.Get<UICommand>(form, "GridView1"));
+                Assert.False(list.Visible);
+                Assert.True(grid.Visible);
+                Assert.False(((ToolStripMenuItem)Item(form, "ListView1")).Checked);
+                Assert.True(((ToolStripMenuItem)Item(form, "GridView1")).Checked);
+                Assert.True(Item(form, "LinkedBus1").Enabled);
+            });
         }
 
         [Fact]
         public void FilterBarFiltersByNameOnEnterAndByDescriptionOnFilterAndResetClears()
         {
-            using (Workspace ws = new Workspace())
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters), delegate(Workspace ws, BabelFishGUI form)
             {
-                Gui.Run(delegate()
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters);
-                    try
-                    {
-                        TextBox name = Gui.Get<UICommand>(form, "NameTextBox1").GetTextBox();
-                        TextBox description = Gui.Get<UICommand>(form, "DescTextBox1").GetTextBox();
-                        name.Text = "light";
-                        Gui.Call(name, "OnKeyDown", new KeyEventArgs(Keys.Enter));
-                        Assert.Equal(new[] { "Bedroom light", "Kitchen ceiling" }, Names(form));
+                TextBox name = Gui.Get<UICommand>(form, "NameTextBox1").GetTextBox();
+                TextBox description = Gui.Get<UICommand>(form, "DescTextBox1").GetTextBox();
+                name.Text = "light";
+                Gui.Call(name, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Equal(new[] { "Bedroom light", "Kitchen ceiling" }, Names(form));
 
-                        Gui.Click(Gui.Get<UICommand>(form, "ResetFiltersButton1"));
-                        Assert.Equal("", name.Text);
-                        Assert.Equal(SeenBy100, Names(form));
+                Gui.Click(Gui.Get<UICommand>(form, "ResetFiltersButton1"));
+                Assert.Equal("", name.Text);
+                Assert.Equal(SeenBy100, Names(form));
 
-                        description.Text = "kitchen";
-                        Gui.Click(Gui.Get<UICommand>(form, "FilterButton1"));
-                        Assert.Equal(new[] { "Kitchen ceiling", "Kitchen switch" }, Names(form));
-                    }
-                    finally { form.Close(); }
-                });
-            }
+                description.Text = "kitchen";
+                Gui.Click(Gui.Get<UICommand>(form, "FilterButton1"));
+                Assert.Equal(new[] { "Kitchen ceiling", "Kitchen switch" }, Names(form));
+            });
         }
 
         [Fact]
         public void KeyConfComboOffersItsValuesAndFiltersByConfThenValue()
         {
-            using (Workspace ws = new Workspace())
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters), delegate(Workspace ws, BabelFishGUI form)
             {
-                Gui.Run(delegate()
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters);
-                    try
-                    {
-                        UIComboBox conf = Gui.Get<UICommand>(form, "KeyConfCombo1").GetUIComboBox();
-                        UIComboBox value = Gui.Get<UICommand>(form, "KeyValueCombo1").GetUIComboBox();
-                        // The confs of the objects shown (the garden lamp's Dimmer=1 is not among them twice).
-                        Assert.Equal(new[] { "Dimmer", "Mode", "Scene", "Setpoint" }, Texts(conf));
-                        conf.SelectedIndex = 0;
-                        Assert.Equal(new[] { "0", "1" }, Texts(value));
-                        Gui.Click(Gui.Get<UICommand>(form, "FilterButton1"));
-                        Assert.Equal(new[] { "Bedroom light", "Kitchen ceiling" }, Names(form));
+                UIComboBox conf = Gui.Get<UICommand>(form, "KeyConfCombo1").GetUIComboBox();
+                UIComboBox value = Gui.Get<UICommand>(form, "KeyValueCombo1").GetUIComboBox();
+                // The confs of the objects shown (the garden lamp's Dimmer=1 is not among them twice).
+                Assert.Equal(new[] { "Dimmer", "Mode", "Scene", "Setpoint" }, Texts(conf));
+                conf.SelectedIndex = 0;
+                Assert.Equal(new[] { "0", "1" }, Texts(value));
+                Gui.Click(Gui.Get<UICommand>(form, "FilterButton1"));
+                Assert.Equal(new[] { "Bedroom light", "Kitchen ceiling" }, Names(form));
 
-                        value.SelectedIndex = 1;
-                        Gui.Click(Gui.Get<UICommand>(form, "FilterButton1"));
-                        Assert.Equal(new[] { "Kitchen ceiling" }, Names(form));
+                value.SelectedIndex = 1;
+                Gui.Click(Gui.Get<UICommand>(form, "FilterButton1"));
+                Assert.Equal(new[] { "Kitchen ceiling" }, Names(form));
 
-                        Gui.Click(Gui.Get<UICommand>(form, "ResetFiltersButton1"));
-                        Assert.Null(conf.SelectedItem);
-                        Assert.Empty(Texts(value));
-                        Assert.Equal(SeenBy100, Names(form));
-                    }
-                    finally { form.Close(); }
-                });
-            }
+                Gui.Click(Gui.Get<UICommand>(form, "ResetFiltersButton1"));
+                Assert.Null(conf.SelectedItem);
+                Assert.Empty(Texts(value));
+                Assert.Equal(SeenBy100, Names(form));
+            });
         }
 
         [Fact]
         public void VersionPinAndClock()
         {
-            using (Workspace ws = new Workspace())
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters), delegate(Workspace ws, BabelFishGUI form)
             {
-                Gui.Run(delegate()
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters);
-                    try
-                    {
-                        Assert.Equal("Core version 1.0.0.0 - GUI version 1.0.0", Gui.MessageOf(() => Gui.Click(Gui.Get<UICommand>(form, "Version1"))));
+                Assert.Equal("Core version 1.0.0.0 - GUI version 1.0.0", Gui.MessageOf(() => Gui.Click(Gui.Get<UICommand>(form, "Version1"))));
 
-                        Gui.Click(Gui.Get<UICommand>(form, "Pin1"));
-                        Assert.True(form.TopMost);
-                        Assert.True(((ToolStripButton)Item(form, "Pin1")).Checked);
-                        Gui.Click(Gui.Get<UICommand>(form, "Pin1"));
-                        Assert.False(form.TopMost);
+                Gui.Click(Gui.Get<UICommand>(form, "Pin1"));
+                Assert.True(form.TopMost);
+                Assert.True(((ToolStripButton)Item(form, "Pin1")).Checked);
+                Gui.Click(Gui.Get<UICommand>(form, "Pin1"));
+                Assert.False(form.TopMost);
 
-                        StatusBarPanel clock = Gui.Get<StatusBar>(form, "uiStatusBar1").Panels[0];
-                        Until(() => !string.IsNullOrEmpty(clock.Text));
-                        DateTime now = DateTime.Now;
-                        Assert.Contains(clock.Text, new[] { now, now.AddMinutes(-1) }.Select(t => t.ToString("dd/MM/yyyy HH:mm")));
-                    }
-                    finally { form.Close(); }
-                });
-            }
+                StatusBarPanel clock = Gui.Get<StatusBar>(form, "uiStatusBar1").Panels[0];
+                Until(() => !string.IsNullOrEmpty(clock.Text));
+                DateTime now = DateTime.Now;
+                Assert.Contains(clock.Text, new[] { now, now.AddMinutes(-1) }.Select(t => t.ToString("dd/MM/yyyy HH:mm")));
+            });
         }
 
         [Fact]
         public void ArabicLaysTheWindowOutRightToLeft()
         {
-            using (Workspace ws = new Workspace())
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters, "ar"), delegate(Workspace ws, BabelFishGUI form)
             {
-                Gui.Run(delegate()
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters, "ar");
-                    try
-                    {
-                        Assert.Equal("قارئ إعدادات البوابة - بوابة متدرجة - sample", form.Text);
-                        Assert.Equal(RightToLeft.Yes, form.RightToLeft);
-                        // The navigation panel sits right of the objects.
-                        Assert.True(Gui.Get<UIPanel>(form, "uiPanel0").Left > Gui.Get<Panel>(form, "panel1").Left);
-                    }
-                    finally { form.Close(); }
-                });
-            }
+                Assert.Equal("قارئ إعدادات البوابة - بوابة متدرجة - sample", form.Text);
+                Assert.Equal(RightToLeft.Yes, form.RightToLeft);
+                // The navigation panel sits right of the objects.
+                Assert.True(Gui.Get<UIPanel>(form, "uiPanel0").Left > Gui.Get<Panel>(form, "panel1").Left);
+            });
         }
 
         [Fact]
@@ -468,21 +412,13 @@ namespace BabelFishReaderGUI.Tests
         [Fact]
         public void WithoutMhzOnlyOpenVersionAndPinAreEnabled()
         {
-            using (Workspace ws = new Workspace())
+            Gui.WithWindow(ws => Gui.Open(ws, Gui.SingleFilters, mhz: Path.Combine(ws.Root, "missing.mhz")), delegate(Workspace ws, BabelFishGUI form)
             {
-                Gui.Run(delegate()
-                {
-                    BabelFishGUI form = Gui.Open(ws, Gui.SingleFilters, mhz: Path.Combine(ws.Root, "missing.mhz"));
-                    try
-                    {
-                        Assert.Equal("Gateway Configuration Reader", form.Text);
-                        string[] commands = { "Open1", "Version1", "Pin1", "View1", "ListView1", "ViewHidden1", "LinkedBus1", "Rooms1", "NameTextBox1", "KeyConfCombo1", "FilterButton1", "ResetFiltersButton1" };
-                        Assert.Equal(new[] { "Open1", "Version1", "Pin1" }, commands.Where(c => Item(form, c).Enabled).ToArray());
-                        Assert.False(Gui.Get<UITabPage>(form, "uiTabPageBus").Enabled);
-                    }
-                    finally { form.Close(); }
-                });
-            }
+                Assert.Equal("Gateway Configuration Reader", form.Text);
+                string[] commands = { "Open1", "Version1", "Pin1", "View1", "ListView1", "ViewHidden1", "LinkedBus1", "Rooms1", "NameTextBox1", "KeyConfCombo1", "FilterButton1", "ResetFiltersButton1" };
+                Assert.Equal(new[] { "Open1", "Version1", "Pin1" }, commands.Where(c => Item(form, c).Enabled).ToArray());
+                Assert.False(Gui.Get<UITabPage>(form, "uiTabPageBus").Enabled);
+            });
         }
     }
 }
