@@ -1820,13 +1820,13 @@ namespace calravia.BabelFishReaderGUI
                     bool passedFilter = true;
                     string kobjdesc="";
                     string roomDesc="";
-                    string linkedBusGroup="";
+                    string busInDesc="";
 
                     List<calravia.common.babelfishreader.parse.Group> groups;
                     string systemDesc;
-                    string systemBusGroup;
-                    string busBusGroup;
-                    string BusDescription;
+                    string busOutDesc;
+                    string busDescription;
+                    string busGroup;
 
                     passedFilter = true;
                     if (of.isKeyObjectFilterSetted())
@@ -1854,12 +1854,12 @@ namespace calravia.BabelFishReaderGUI
                         room = _br.GetRoomByObj(int.Parse(obj.ObjectId));
                         roomDesc = (room == null ? bfUtils.GetLocalizedString("NoRoom", LocalizationContext.None) : room.TypeDescription + " - " + room.RoomFloor);
 
-                        BusDescription = _linkedBuses[obj.BusId.ToString()].ToString();
+                        busGroup = _linkedBuses[obj.BusId.ToString()].ToString();
                         system = _br.GetSystem(obj.SystemId);
                         systemDesc = (system == null ? bfUtils.GetLocalizedString("NoSystem", LocalizationContext.None) : system.UserDescription);
 
                         bus = _br.GetBus(obj.BusId);
-                        busBusGroup = (bus == null ? bfUtils.GetLocalizedString("NoBusGroup", LocalizationContext.None) : bus.UserDescription);
+                        busDescription = (bus == null ? bfUtils.GetLocalizedString("NoBusGroup", LocalizationContext.None) : bus.UserDescription);
 
                         bool visible = _visibleObjects.Contains(obj);
                         if (obj is calravia.common.babelfishreader.parse.Interface)
@@ -1867,21 +1867,21 @@ namespace calravia.BabelFishReaderGUI
                             calravia.common.babelfishreader.parse.Interface i = obj as calravia.common.babelfishreader.parse.Interface;
                             
                             try {
-                                linkedBusGroup = _br.GetBus(int.Parse(i.BusIn)).UserDescription;
+                                busInDesc = _br.GetBus(int.Parse(i.BusIn)).UserDescription;
                             } catch {
-                                linkedBusGroup = string.Empty;
+                                busInDesc = string.Empty;
                             }
 
                             try {
-                                systemBusGroup = _br.GetBus(int.Parse(i.BusOut)).UserDescription;
+                                busOutDesc = _br.GetBus(int.Parse(i.BusOut)).UserDescription;
                             } catch {
-                                systemBusGroup = string.Empty;
+                                busOutDesc = string.Empty;
                             }
                         }
                         else 
                         {
-                            linkedBusGroup = string.Empty;
-                            systemBusGroup = string.Empty;
+                            busInDesc = string.Empty;
+                            busOutDesc = string.Empty;
                         }
                         
 
@@ -1893,14 +1893,14 @@ namespace calravia.BabelFishReaderGUI
                                 string groupName = g.UserDescription;
                                 if(string.IsNullOrEmpty(groupName))
                                     groupName=bfUtils.GetLocalizedString("NoGroup", LocalizationContext.None);
-                                gridList.Add(new ObjectForGrid(obj, GetIconPath(obj.KeyObject, visible, true), GetIconPath(obj.KeyObject, visible, false), roomDesc, BusDescription, systemDesc, visible, busBusGroup, linkedBusGroup, systemBusGroup, groupName, isFirst));
+                                gridList.Add(new ObjectForGrid(obj, GetIconPath(obj.KeyObject, visible, true), GetIconPath(obj.KeyObject, visible, false), roomDesc, busGroup, systemDesc, visible, busDescription, busInDesc, busOutDesc, groupName, isFirst));
                                 isFirst = false;
                             }
                         }
                         else
                         {
                             //return one instance for object
-                            gridList.Add(new ObjectForGrid(obj, GetIconPath(obj.KeyObject, visible, true), GetIconPath(obj.KeyObject, visible, false), roomDesc, BusDescription, systemDesc, visible, busBusGroup, linkedBusGroup, systemBusGroup, bfUtils.GetLocalizedString("NoGroup", LocalizationContext.None), true));
+                            gridList.Add(new ObjectForGrid(obj, GetIconPath(obj.KeyObject, visible, true), GetIconPath(obj.KeyObject, visible, false), roomDesc, busGroup, systemDesc, visible, busDescription, busInDesc, busOutDesc, bfUtils.GetLocalizedString("NoGroup", LocalizationContext.None), true));
                         }
                     }
                 }
