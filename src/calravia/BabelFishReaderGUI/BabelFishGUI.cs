@@ -417,7 +417,7 @@ namespace calravia.BabelFishReaderGUI
             this.uiCommandBarActions.Text = "CommandBar1";
             this.uiCommandBarActions.VisualStyle = Janus.Windows.UI.VisualStyle.Office2007;
             this.uiCommandBarActions.Wrappable = Janus.Windows.UI.InheritableBoolean.False;
-            this.uiCommandBarActions.CommandClick += new Janus.Windows.UI.CommandBars.CommandEventHandler(this.uiCommandBar1_CommandClick);
+            this.uiCommandBarActions.CommandClick += new Janus.Windows.UI.CommandBars.CommandEventHandler(this.uiCommandBarActions_CommandClick);
             // 
             // Open1
             // 
@@ -483,7 +483,7 @@ namespace calravia.BabelFishReaderGUI
             this.uiCommandBarFilters.Text = "uiCommandBarFilters";
             this.uiCommandBarFilters.VisualStyle = Janus.Windows.UI.VisualStyle.Office2007;
             this.uiCommandBarFilters.Wrappable = Janus.Windows.UI.InheritableBoolean.False;
-            this.uiCommandBarFilters.CommandClick += new Janus.Windows.UI.CommandBars.CommandEventHandler(this.uiCommandBar2_CommandClick);
+            this.uiCommandBarFilters.CommandClick += new Janus.Windows.UI.CommandBars.CommandEventHandler(this.uiCommandBarFilters_CommandClick);
             // 
             // NameLabel1
             // 
@@ -1308,7 +1308,7 @@ namespace calravia.BabelFishReaderGUI
         /// <summary>
         /// The current GUI Mode (A Grid View Mode)
         /// </summary>
-        private ViewMode _gridViewEnabled;
+        private ViewMode _viewMode;
 
         /// <summary>
         /// The Babelfish Reader that allow user to open a mhz 
@@ -1495,7 +1495,7 @@ namespace calravia.BabelFishReaderGUI
         }
 
         public BabelFishGUIState GUIState = BabelFishGUIState.Closed;
-        private ObjectFilter of = new ObjectFilter();
+        private ObjectFilter _objectFilter = new ObjectFilter();
         private GUIGridGroups _groups = new GUIGridGroups();
 
         public BabelFishGUI(string brandCode, string tempPath, string interchangeMHZPath, string logFilePath, int logLevel, string xmlFiltersFile, string lang, string iconsZipFile, string draggedObjectsPath, bool disableOpenButton, string preSelectedGateway)
@@ -1703,8 +1703,8 @@ namespace calravia.BabelFishReaderGUI
                 // Fill the listview
                 this.FillListView(ds);
 
-                listView.Visible = (_gridViewEnabled == ViewMode.List);
-                gridEX1.Visible = (_gridViewEnabled == ViewMode.Grid);
+                listView.Visible = (_viewMode == ViewMode.List);
+                gridEX1.Visible = (_viewMode == ViewMode.Grid);
             }
             catch (Exception ex)
             {
@@ -1829,22 +1829,22 @@ namespace calravia.BabelFishReaderGUI
                     string busGroup;
 
                     passedFilter = true;
-                    if (of.isKeyObjectFilterSetted())
+                    if (_objectFilter.isKeyObjectFilterSetted())
                     {
                         kobjdesc = bfUtils.GetLocalizedString(obj.KeyObject, LocalizationContext.KeyObject);
-                        if (!of.KeyObjectFilterPassed(kobjdesc))
+                        if (!_objectFilter.KeyObjectFilterPassed(kobjdesc))
                             passedFilter = false;
                     }
                     
-                    if (of.isKeyConfFilterSetted())
+                    if (_objectFilter.isKeyConfFilterSetted())
                     {
-                        if (passedFilter && !of.KeyConfFilterPassed(((KeyConfObjectList)obj).KeyConfObjectHashtable))
+                        if (passedFilter && !_objectFilter.KeyConfFilterPassed(((KeyConfObjectList)obj).KeyConfObjectHashtable))
                             passedFilter = false;
                     }
                     
-                    if (of.isDescrFilterSetted())
+                    if (_objectFilter.isDescrFilterSetted())
                     {
-                        if (passedFilter && !of.DescriptionFilterPassed(obj.UserDescription))
+                        if (passedFilter && !_objectFilter.DescriptionFilterPassed(obj.UserDescription))
                             passedFilter = false;
                     }
 
@@ -1885,7 +1885,7 @@ namespace calravia.BabelFishReaderGUI
                         }
                         
 
-                        if (_groups.GroupsGroupSetted && groups != null && _gridViewEnabled != ViewMode.List)
+                        if (_groups.GroupsGroupSetted && groups != null && _viewMode != ViewMode.List)
                         {
                             //return more than one instances of the object
                             bool isFirst = true;
@@ -2499,7 +2499,7 @@ namespace calravia.BabelFishReaderGUI
 
                     //Set Buttons Status
                     SetGroupButtonCheckState();
-                    SetGridViewMode(_gridViewEnabled);
+                    SetGridViewMode(_viewMode);
 
                     #region Step Gateway Logic
                     _stepGatewayMode = true;
@@ -2593,7 +2593,7 @@ namespace calravia.BabelFishReaderGUI
         #endregion
 
         #region Events
-        private void uiCommandBar1_CommandClick(object sender, CommandEventArgs e)
+        private void uiCommandBarActions_CommandClick(object sender, CommandEventArgs e)
         {
 
             switch (e.Command.Key)
@@ -2817,7 +2817,7 @@ namespace calravia.BabelFishReaderGUI
         [Obsolete("This module is obsolete.", true)]
         private void CardViewButtonClick()
         {
-            switch (_gridViewEnabled)
+            switch (_viewMode)
             {
                 case ViewMode.Grid:
                     SetGridViewMode(ViewMode.List);
@@ -2837,7 +2837,7 @@ namespace calravia.BabelFishReaderGUI
             this.FillGrid();
         }
 
-        #region Grupping Events
+        #region Grouping Events
         private void uiCommandBarGroups_CommandClick(object sender, CommandEventArgs e)
         {
             switch (e.Command.Key)
@@ -2886,7 +2886,7 @@ namespace calravia.BabelFishReaderGUI
 
         private void GroupsGroupClick()
         {
-            if (this.IsGropedColumn("BusGroup"))
+            if (this.IsGroupedColumn("BusGroup"))
                 GroupButtonClick("GroupName");
             else
                 System.Windows.Forms.MessageBox.Show(this, bfUtils.GetLocalizedString("SelectBusGroup", LocalizationContext.Messages), bfUtils.GetLocalizedString("INFO", LocalizationContext.Messages), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
@@ -2925,7 +2925,7 @@ namespace calravia.BabelFishReaderGUI
         /// </summary>
         /// <param name="key">The column key</param>
         /// <returns>True if the column is among the grid groups</returns>
-        private bool IsGropedColumn(string key)
+        private bool IsGroupedColumn(string key)
         {
             try
             {
@@ -3077,7 +3077,7 @@ namespace calravia.BabelFishReaderGUI
 
         #region Filters
 
-        private void uiCommandBar2_CommandClick(object sender, CommandEventArgs e)
+        private void uiCommandBarFilters_CommandClick(object sender, CommandEventArgs e)
         {
             switch (e.Command.Key)
             {
@@ -3098,10 +3098,10 @@ namespace calravia.BabelFishReaderGUI
 
         private void FilterButtonClick()
         {
-            of.KeyObjectName = myNameTextBox.Text.Trim();
-            of.Description = myDescTextBox.Text.Trim();
-            of.KeyConfName = myConfigurationKeyComboBox.Text.Trim();
-            of.KeyConfValue = myConfigurationValueComboBox.Text.Trim();
+            _objectFilter.KeyObjectName = myNameTextBox.Text.Trim();
+            _objectFilter.Description = myDescTextBox.Text.Trim();
+            _objectFilter.KeyConfName = myConfigurationKeyComboBox.Text.Trim();
+            _objectFilter.KeyConfValue = myConfigurationValueComboBox.Text.Trim();
             this.FillGrid();
         }
 
@@ -3117,7 +3117,7 @@ namespace calravia.BabelFishReaderGUI
             this.ResetCombo(myConfigurationKeyComboBox, false);
             this.ResetTextBoxValue(myDescTextBox);
 
-            of.Reset();
+            _objectFilter.Reset();
 
             if (fillGrid)
                 this.FillGrid();
@@ -3153,7 +3153,7 @@ namespace calravia.BabelFishReaderGUI
             {
                 enabled = (isGatewaySelection ? o.EnabledOnSelectGateway : o.Enabled);
                 enabled = noMHZ ? o.EnabledOnNoMHZ : enabled;
-                enabled = (enabled && _gridViewEnabled == ViewMode.List ? o.EnabledOnListView : enabled);
+                enabled = (enabled && _viewMode == ViewMode.List ? o.EnabledOnListView : enabled);
 
                 if (o.Obj is UICommand)
                 {
@@ -3228,11 +3228,11 @@ namespace calravia.BabelFishReaderGUI
             if (newMode == default(ViewMode))
                 newMode = ViewMode.Grid;
 
-            if (_gridViewEnabled == newMode)
+            if (_viewMode == newMode)
                 return;
 
-            _gridViewEnabled = newMode;
-            switch (_gridViewEnabled)
+            _viewMode = newMode;
+            switch (_viewMode)
             {
                 case ViewMode.Grid:
                     GridView1.Checked = Janus.Windows.UI.InheritableBoolean.True;
@@ -3573,16 +3573,16 @@ namespace calravia.BabelFishReaderGUI
         {
             try
             {
-                List<calravia.common.babelfishreader.parse.Object> lSelector = new List<Object>();
+                List<calravia.common.babelfishreader.parse.Object> selectedObjects = new List<Object>();
 
                 ListViewTag tag;
                 foreach (ListViewItem lvItem in listView.SelectedItems)
                 {
                     tag = lvItem.Tag as ListViewTag;
                     if (tag.Draggable)
-                        lSelector.Add(_br.GetObject(int.Parse(tag.ObjectID)));
+                        selectedObjects.Add(_br.GetObject(int.Parse(tag.ObjectID)));
                 }
-                this.DoBFDragDrop(lSelector);
+                this.DoBFDragDrop(selectedObjects);
             }
             catch (Exception ex)
             {
@@ -3650,18 +3650,18 @@ namespace calravia.BabelFishReaderGUI
             }
         }
 
-        private List<calravia.common.babelfishreader.parse.Object> GetSelectedObjects(GridEXSelectedItemCollection _coll)
+        private List<calravia.common.babelfishreader.parse.Object> GetSelectedObjects(GridEXSelectedItemCollection selectedItems)
         {
             try
             {
-                if (_coll == null)
+                if (selectedItems == null)
                     return null;
-                if (_coll.Count == 0)
+                if (selectedItems.Count == 0)
                     return null;
                 List<int> objectIdList = new List<int>();
 
                 int id = 0;
-                foreach (GridEXSelectedItem selItem in _coll)
+                foreach (GridEXSelectedItem selItem in selectedItems)
                 {
                     if (selItem.RowType == RowType.Record && selItem.Table.Caption.Equals("OBJECTSTABLE") &&
                             int.TryParse((string)selItem.GetRow().Cells["ObjectId"].Value, out id) && (bool)selItem.GetRow().Cells["Draggable"].Value && !objectIdList.Contains(id))
@@ -3765,14 +3765,14 @@ namespace calravia.BabelFishReaderGUI
         /// <summary>
         /// It creates an xml file containing the list of the objects that has to be dragged
         /// </summary>
-        /// <param name="_oList">the list of the objects</param>
+        /// <param name="objects">the list of the objects</param>
         /// <param name="fileName">the file to create</param>
-        private void WriteObjectsOnXMLFile(List<calravia.common.babelfishreader.parse.Object> _oList, String fileName)
+        private void WriteObjectsOnXMLFile(List<calravia.common.babelfishreader.parse.Object> objects, String fileName)
         {
             XmlTextWriter xw = null;
             try
             {
-                if (_oList == null)
+                if (objects == null)
                     return;
 
                 xw = new XmlTextWriter(fileName, System.Text.Encoding.UTF8);
@@ -3784,7 +3784,7 @@ namespace calravia.BabelFishReaderGUI
                     this.WriteObjectOnXML(_gatewayObject, xw);
                     xw.WriteEndElement();
                 }
-                foreach (Object o in _oList)
+                foreach (Object o in objects)
                 {
 
                     this.WriteObjectOnXML(o, xw);
@@ -3875,8 +3875,8 @@ namespace calravia.BabelFishReaderGUI
             {
                 if (cbSelGateway.SelectedValue != null)
                 {
-                    int guiID = int.Parse(cbSelGateway.SelectedValue.ToString());
-                    _gatewayObject = _br.GetObject(guiID);
+                    int gatewayID = int.Parse(cbSelGateway.SelectedValue.ToString());
+                    _gatewayObject = _br.GetObject(gatewayID);
                     _gatewayChildObjects = GetGatewayChildObjects(_gatewayObject);
 
                     //popola l'array
