@@ -205,12 +205,12 @@ namespace calravia.BabelFishReaderGUI
                 _brandCode             = brandCode;
                 #endregion
 
-                string nameSpace = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                string assemblyFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
                 #region Manage default parameters
                 if (String.IsNullOrEmpty(coreTempPath))
                 {
-                    coreTempPath = Path.Combine(nameSpace, "CORE_TEMP");
+                    coreTempPath = Path.Combine(assemblyFolder, "CORE_TEMP");
                 }
                 if (String.IsNullOrEmpty(interchangeMHZFile))
                 {
@@ -218,7 +218,7 @@ namespace calravia.BabelFishReaderGUI
                 }
                 if (String.IsNullOrEmpty(logFilePath))
                 {
-                    logFilePath = Path.Combine(nameSpace, "LOGS");
+                    logFilePath = Path.Combine(assemblyFolder, "LOGS");
                 }
                 if ((logLevel < 0) || (logLevel > 1))
                 {
