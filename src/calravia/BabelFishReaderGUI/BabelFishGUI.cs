@@ -1750,20 +1750,19 @@ namespace calravia.BabelFishReaderGUI
             // Generate the listview element starting from data
             foreach (DataRow row in ds.Tables["OBJECTSTABLE"].Rows)
             {
-                bool VisibleOnList = (bool)row["VisibleOnList"];
-                if (!VisibleOnList)
+                if (!(bool)row["VisibleOnList"])
                 {
                     continue;
                 }
-                string KeyObject = row["KeyObject"].ToString();
+                string keyObject = row["KeyObject"].ToString();
                 bool draggable = (bool)row["Draggable"];
 
-                string imageKey = string.Format("{0}_{1}", KeyObject, draggable ? "E" : "D");
+                string imageKey = string.Format("{0}_{1}", keyObject, draggable ? "E" : "D");
 
                 // Add image if it doesn't exist
                 if (!imgList.Images.ContainsKey(imageKey))
                 {
-                    Image img = bfUtils.SafeLoadImage(GetIconPath(KeyObject, draggable, false), bfUtils.LIST_VIEW_IMAGE_SIZE);
+                    Image img = bfUtils.SafeLoadImage(GetIconPath(keyObject, draggable, false), bfUtils.LIST_VIEW_IMAGE_SIZE);
                     imgList.Images.Add(imageKey, img);
                 }
 
@@ -1828,7 +1827,6 @@ namespace calravia.BabelFishReaderGUI
                     string busDescription;
                     string busGroup;
 
-                    passedFilter = true;
                     if (_objectFilter.isKeyObjectFilterSetted())
                     {
                         kobjdesc = bfUtils.GetLocalizedString(obj.KeyObject, LocalizationContext.KeyObject);
@@ -1838,7 +1836,7 @@ namespace calravia.BabelFishReaderGUI
                     
                     if (_objectFilter.isKeyConfFilterSetted())
                     {
-                        if (passedFilter && !_objectFilter.KeyConfFilterPassed(((KeyConfObjectList)obj).KeyConfObjectHashtable))
+                        if (passedFilter && !_objectFilter.KeyConfFilterPassed(obj.KeyConfObjectHashtable))
                             passedFilter = false;
                     }
                     
@@ -2075,8 +2073,8 @@ namespace calravia.BabelFishReaderGUI
                     _visibleObjects = new List<calravia.common.babelfishreader.parse.Object>();
                     _hiddenObjects = new List<calravia.common.babelfishreader.parse.Object>();
 
-                    bool hasAllowed = _allowedKeyObjects == null ? false : (_allowedKeyObjects.Count == 0 ? false : true);
-                    bool hasForbidden = _forbiddenKeyObjects == null ? false : (_forbiddenKeyObjects.Count == 0 ? false : true);
+                    bool hasAllowed = _allowedKeyObjects != null && _allowedKeyObjects.Count != 0;
+                    bool hasForbidden = _forbiddenKeyObjects != null && _forbiddenKeyObjects.Count != 0;
 
                     string keyObj = null;
                     if (hasAllowed || hasForbidden)
@@ -2495,7 +2493,7 @@ namespace calravia.BabelFishReaderGUI
                     GenerateBusTreeView(string.Empty);
 
                     //Initialize the GUI Mode and Buttons State and set GridView Status
-                    InitObjectState(_gatewayObjects.Count > 1 ? true : false);
+                    InitObjectState(_gatewayObjects.Count > 1);
 
                     //Set Buttons Status
                     SetGroupButtonCheckState();
@@ -2565,11 +2563,11 @@ namespace calravia.BabelFishReaderGUI
         {
             _configurationList = new Hashtable();
             string[] valuesSplitted;
-            string keyValue, values;
+            string keyValue;
 
             foreach (Object obj in _visibleObjects)
             {
-                foreach (DictionaryEntry conf in ((KeyConfObjectList)obj).KeyConfObjectHashtable)
+                foreach (DictionaryEntry conf in obj.KeyConfObjectHashtable)
                 {
                     if (conf.Key != null)
                     {
@@ -2580,8 +2578,7 @@ namespace calravia.BabelFishReaderGUI
                             valuesSplitted = (_configurationList[conf.Key] as string).Split('|');
                             if (!valuesSplitted.Contains(keyValue))
                             {
-                                values = _configurationList[conf.Key] + "|" + keyValue;
-                                _configurationList[conf.Key] = values;
+                                _configurationList[conf.Key] = _configurationList[conf.Key] + "|" + keyValue;
                             }
                         }
                         else
@@ -2630,8 +2627,7 @@ namespace calravia.BabelFishReaderGUI
                 using (OpenFileDialog of = new OpenFileDialog())
                 {
                     of.Filter = "MHZ Files(*.mhz)|*.mhz";
-                    DialogResult check = of.ShowDialog();
-                    if (check == DialogResult.OK)
+                    if (of.ShowDialog() == DialogResult.OK)
                     {
                         _interchangeMHZPath = of.FileName;
                         gridEX1.Visible = false;
@@ -3542,7 +3538,7 @@ namespace calravia.BabelFishReaderGUI
         {
             if (GUIState != BabelFishGUIState.Closed && Pin1.Enabled == bfUtils.BoolCastInheritableBoolean(true))
             {
-                Pin1.Checked = onTop ? bfUtils.BoolCastInheritableBoolean(true) : bfUtils.BoolCastInheritableBoolean(false);
+                Pin1.Checked = bfUtils.BoolCastInheritableBoolean(onTop);
                 this.TopMost = onTop;
                 this.Refresh();
             }
@@ -3710,7 +3706,7 @@ namespace calravia.BabelFishReaderGUI
             xw.WriteElementString("UserDescription", obj.UserDescription);
 
             xw.WriteStartElement("ConfTable");
-            foreach (KeyConfObject kConf in ((KeyConfObjectList)obj).KeyConfObjectListProperty)
+            foreach (KeyConfObject kConf in obj.KeyConfObjectListProperty)
             {
                 xw.WriteStartElement("Conf");
                 xw.WriteElementString("KeyConf", kConf.KeyConf);

@@ -699,7 +699,7 @@ namespace calravia.BabelFishReaderGUI
                     return true;
                 else
                 {
-                    return string.Equals(h[key].ToString(), this._keyConfValue.ToString(), StringComparison.CurrentCultureIgnoreCase);
+                    return string.Equals(h[key].ToString(), this._keyConfValue, StringComparison.CurrentCultureIgnoreCase);
                 }
             }
         }
@@ -947,7 +947,7 @@ namespace calravia.BabelFishReaderGUI
             // an exact 1 turns GoToBusIn on, so 0, true or an empty element all give false. A
             // missing child makes SelectSingleNode return null and the read throw.
             this._keyObject = n.SelectSingleNode("key_object").InnerText.Trim();
-            this._goToBusIn = (n.SelectSingleNode("go_to_bus_in").InnerText.Trim() == "1") ? true : false;
+            this._goToBusIn = n.SelectSingleNode("go_to_bus_in").InnerText.Trim() == "1";
         }
     }
 
