@@ -1533,7 +1533,7 @@ namespace calravia.BabelFishReaderGUI
 
                 //ICON ZIP manage
                 if (string.IsNullOrEmpty(_iconZipFile))
-                    _iconZipFile = Path.Combine(assemblyFolder, "Icons.zip");
+                    _iconZipFile = Path.Combine(assemblyFolder, bfUtils.ICONZIPFILE);
                 if (!File.Exists(_iconZipFile))
                     throw new BTException(string.Format(bfUtils.GetLocalizedString("IconFileNotExists", LocalizationContext.Exception), _iconZipFile));
 
@@ -2355,7 +2355,7 @@ namespace calravia.BabelFishReaderGUI
                 _allowedBigIcons = new Hashtable();
                 _forbiddenBigIcons = new Hashtable();
 
-                _iconPath = Path.Combine(Path.GetDirectoryName(_iconZipFile), "BabelFish.Icons" + "_" + new Random().Next().ToString());
+                _iconPath = Path.Combine(Path.GetDirectoryName(_iconZipFile), bfUtils.ICONFOLDER + "_" + new Random().Next().ToString());
                 if (Directory.Exists(_iconPath))
                 {
                     bool deleted = false;
@@ -2376,7 +2376,7 @@ namespace calravia.BabelFishReaderGUI
                 BTUtil.CreateFolder(_iconPath);
 
                 BTUtil.UnzipAll(_iconZipFile, null, _iconPath, false, true);
-                string xmlIconfile = Path.Combine(_iconPath, "icons.xml");
+                string xmlIconfile = Path.Combine(_iconPath, bfUtils.ICONXMLFILENAME);
                 if (!File.Exists(xmlIconfile))
                     throw new BTException(string.Format(bfUtils.GetLocalizedString("IconsXmlNotExists", LocalizationContext.Exception), xmlIconfile));
 
@@ -2387,20 +2387,20 @@ namespace calravia.BabelFishReaderGUI
                     doc.Load(xmlIconfile);
 
                     string key_object;
-                    foreach (XmlNode node in doc.SelectNodes("icons/object"))
+                    foreach (XmlNode node in doc.SelectNodes(bfUtils.ICONS_XML_OBJECTS))
                     {
-                        key_object = node.Attributes["keyObject"].Value;
-                        _allowedIcons.Add(key_object, node.SelectSingleNode("enabled" + "/" + "grid").InnerText.Trim());
-                        _forbiddenIcons.Add(key_object, node.SelectSingleNode("forbidden" + "/" + "grid").InnerText.Trim());
-                        _allowedBigIcons.Add(key_object, node.SelectSingleNode("enabled" + "/" + "card").InnerText.Trim());
-                        _forbiddenBigIcons.Add(key_object, node.SelectSingleNode("forbidden" + "/" + "card").InnerText.Trim());
+                        key_object = node.Attributes[bfUtils.ICONS_XML_KEYOBJECT_ATTRIBUTE].Value;
+                        _allowedIcons.Add(key_object, node.SelectSingleNode(bfUtils.ICONS_XML_ENABLED_TAG + "/" + bfUtils.ICONS_XML_GRID_TAG).InnerText.Trim());
+                        _forbiddenIcons.Add(key_object, node.SelectSingleNode(bfUtils.ICONS_XML_FORBIDDEN_TAG + "/" + bfUtils.ICONS_XML_GRID_TAG).InnerText.Trim());
+                        _allowedBigIcons.Add(key_object, node.SelectSingleNode(bfUtils.ICONS_XML_ENABLED_TAG + "/" + bfUtils.ICONS_XML_CARD_TAG).InnerText.Trim());
+                        _forbiddenBigIcons.Add(key_object, node.SelectSingleNode(bfUtils.ICONS_XML_FORBIDDEN_TAG + "/" + bfUtils.ICONS_XML_CARD_TAG).InnerText.Trim());
                     }
 
                     XmlNode defaultObject = doc.SelectSingleNode("icons/defaultObject");
-                    _allowedDefaultIcon = defaultObject.SelectSingleNode("enabled/grid").InnerText.Trim();
-                    _forbiddenDefaultIcon = defaultObject.SelectSingleNode("forbidden/grid").InnerText.Trim();
-                    _allowedDefaultBigIcon = defaultObject.SelectSingleNode("enabled/card").InnerText.Trim();
-                    _forbiddenDefaultBigIcon = defaultObject.SelectSingleNode("forbidden/card").InnerText.Trim();
+                    _allowedDefaultIcon = defaultObject.SelectSingleNode(bfUtils.ICONS_XML_ENABLED_TAG + "/" + bfUtils.ICONS_XML_GRID_TAG).InnerText.Trim();
+                    _forbiddenDefaultIcon = defaultObject.SelectSingleNode(bfUtils.ICONS_XML_FORBIDDEN_TAG + "/" + bfUtils.ICONS_XML_GRID_TAG).InnerText.Trim();
+                    _allowedDefaultBigIcon = defaultObject.SelectSingleNode(bfUtils.ICONS_XML_ENABLED_TAG + "/" + bfUtils.ICONS_XML_CARD_TAG).InnerText.Trim();
+                    _forbiddenDefaultBigIcon = defaultObject.SelectSingleNode(bfUtils.ICONS_XML_FORBIDDEN_TAG + "/" + bfUtils.ICONS_XML_CARD_TAG).InnerText.Trim();
                 }
                 catch (Exception ex)
                 {
@@ -3605,7 +3605,7 @@ namespace calravia.BabelFishReaderGUI
             s = now.Second.ToString().PadLeft(2, '0');
             ms = now.Millisecond.ToString().PadLeft(3, '0');
 
-            return Path.Combine(_draggedObjectFilePath, "dragged_objects" + "_" + Y + M + d + "_" + h + m + s + "." + ms + ".xml");
+            return Path.Combine(_draggedObjectFilePath, bfUtils.DRAGGED_OBJECTS_FILE_NAME_ROOT + "_" + Y + M + d + "_" + h + m + s + "." + ms + ".xml");
         }
 
         private void DoBFDragDrop(List<calravia.common.babelfishreader.parse.Object> selectedObjects)
@@ -3692,9 +3692,9 @@ namespace calravia.BabelFishReaderGUI
         private void WriteObjectOnXML(Object obj, XmlTextWriter xw)
         {
             xw.WriteStartElement("device");
-            xw.WriteAttributeString("ID", "-1");
-            xw.WriteAttributeString("DeviceCode", "-1");
-            xw.WriteAttributeString("AID", "-1");
+            xw.WriteAttributeString("ID", bfUtils.ATTRIBUTEDEFAULTVALUEFORXML);
+            xw.WriteAttributeString("DeviceCode", bfUtils.ATTRIBUTEDEFAULTVALUEFORXML);
+            xw.WriteAttributeString("AID", bfUtils.ATTRIBUTEDEFAULTVALUEFORXML);
 
             xw.WriteStartElement("object");
             xw.WriteAttributeString("selected", "1");
@@ -3733,7 +3733,7 @@ namespace calravia.BabelFishReaderGUI
             }
             catch
             {
-                busType = "-1";
+                busType = bfUtils.ATTRIBUTEDEFAULTVALUEFORXML;
             }
             xw.WriteElementString("BusType", busType);
             xw.WriteElementString("SystemID", obj.SystemId.ToString());
@@ -3744,7 +3744,7 @@ namespace calravia.BabelFishReaderGUI
             }
             catch
             {
-                systemType = "-1";
+                systemType = bfUtils.ATTRIBUTEDEFAULTVALUEFORXML;
             }
             xw.WriteElementString("SystemType", systemType);
             this.WriteAttributeStringIfExist("I1", obj.I1, xw);
@@ -3773,10 +3773,10 @@ namespace calravia.BabelFishReaderGUI
 
                 xw = new XmlTextWriter(fileName, System.Text.Encoding.UTF8);
                 xw.WriteStartDocument();
-                xw.WriteStartElement("draggedElements");
+                xw.WriteStartElement(bfUtils.DRAGGED_XML_ROOT);
                 if (_gatewayObject != null)
                 {
-                    xw.WriteStartElement("gateway");
+                    xw.WriteStartElement(bfUtils.DRAGGED_XML_TAG_GATEWAY);
                     this.WriteObjectOnXML(_gatewayObject, xw);
                     xw.WriteEndElement();
                 }
@@ -3812,7 +3812,7 @@ namespace calravia.BabelFishReaderGUI
         private void WriteAttributeStringIfExist(string name, string value, XmlTextWriter xw)
         {
             if (value == null)
-                value = "-1";
+                value = bfUtils.ATTRIBUTEDEFAULTVALUEFORXML;
             xw.WriteElementString(name, value);
         }
         #endregion

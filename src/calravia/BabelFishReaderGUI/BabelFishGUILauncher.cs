@@ -210,7 +210,7 @@ namespace calravia.BabelFishReaderGUI
                 #region Manage default parameters
                 if (String.IsNullOrEmpty(coreTempPath))
                 {
-                    coreTempPath = Path.Combine(assemblyFolder, "CORE_TEMP");
+                    coreTempPath = Path.Combine(assemblyFolder, bfUtils.FOLDER_CORE_TEMP_PATH);
                 }
                 if (String.IsNullOrEmpty(interchangeMHZFile))
                 {
@@ -218,7 +218,7 @@ namespace calravia.BabelFishReaderGUI
                 }
                 if (String.IsNullOrEmpty(logFilePath))
                 {
-                    logFilePath = Path.Combine(assemblyFolder, "LOGS");
+                    logFilePath = Path.Combine(assemblyFolder, bfUtils.BABELFISH_GUI_LOGS);
                 }
                 if ((logLevel < 0) || (logLevel > 1))
                 {

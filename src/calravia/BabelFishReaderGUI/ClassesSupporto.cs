@@ -106,7 +106,7 @@ namespace calravia.BabelFishReaderGUI
             // icons hold the same Image instances, and removing that path through
             // bfUtils.SafeDisposeImages disposes them for all of these objects.
             this._icon = bfUtils.SafeLoadImage(IconFileName, new Size(24, 24));
-            this._bigicon = bfUtils.SafeLoadImage(BigIconFileName, new Size(32, 32));
+            this._bigicon = bfUtils.SafeLoadImage(BigIconFileName, bfUtils.LIST_VIEW_IMAGE_SIZE);
             this._passwordOpen = obj.PasswordOpen;
             this._KeyConfObjectList = obj.KeyConfObjectListProperty;
 
