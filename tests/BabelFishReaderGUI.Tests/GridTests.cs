@@ -13,7 +13,7 @@ using Xunit;
 namespace BabelFishReaderGUI.Tests
 {
     /// <summary>
-    /// Issue 3, the grid: expanding records, grouping, sorting, the bus-group click and dragging,
+    /// The grid: expanding records, grouping, sorting, the bus-group click and dragging,
     /// on the sample with its one gateway (filters_single.xml).
     /// </summary>
     public class GridTests
