@@ -1813,7 +1813,7 @@ namespace calravia.BabelFishReaderGUI
                 Bus bus;
                 calravia.common.babelfishreader.parse.System system;
 
-                foreach (calravia.common.babelfishreader.parse.Object obj in list)
+                foreach (Object obj in list)
                 {
                     //check for filters
                     bool passedFilter = true;
@@ -1821,7 +1821,7 @@ namespace calravia.BabelFishReaderGUI
                     string roomDesc="";
                     string busInDesc="";
 
-                    List<calravia.common.babelfishreader.parse.Group> groups;
+                    List<Group> groups;
                     string systemDesc;
                     string busOutDesc;
                     string busDescription;
@@ -1860,9 +1860,9 @@ namespace calravia.BabelFishReaderGUI
                         busDescription = (bus == null ? bfUtils.GetLocalizedString("NoBusGroup", LocalizationContext.None) : bus.UserDescription);
 
                         bool visible = _visibleObjects.Contains(obj);
-                        if (obj is calravia.common.babelfishreader.parse.Interface)
+                        if (obj is Interface)
                         {
-                            calravia.common.babelfishreader.parse.Interface i = obj as calravia.common.babelfishreader.parse.Interface;
+                            Interface i = obj as Interface;
                             
                             try {
                                 busInDesc = _br.GetBus(int.Parse(i.BusIn)).UserDescription;
@@ -1887,7 +1887,7 @@ namespace calravia.BabelFishReaderGUI
                         {
                             //return more than one instances of the object
                             bool isFirst = true;
-                            foreach(calravia.common.babelfishreader.parse.Group g in groups) {
+                            foreach(Group g in groups) {
                                 string groupName = g.UserDescription;
                                 if(string.IsNullOrEmpty(groupName))
                                     groupName=bfUtils.GetLocalizedString("NoGroup", LocalizationContext.None);
@@ -2051,7 +2051,7 @@ namespace calravia.BabelFishReaderGUI
                 }
             }
             if (conf == null)
-                return new List<calravia.common.babelfishreader.parse.Object>();
+                return new List<Object>();
 
             return _br.GetChildObjects(int.Parse(gateway.ObjectId), true, conf.GoToBusIn);
         }
@@ -2070,8 +2070,8 @@ namespace calravia.BabelFishReaderGUI
                 }
                 else
                 {
-                    _visibleObjects = new List<calravia.common.babelfishreader.parse.Object>();
-                    _hiddenObjects = new List<calravia.common.babelfishreader.parse.Object>();
+                    _visibleObjects = new List<Object>();
+                    _hiddenObjects = new List<Object>();
 
                     bool hasAllowed = _allowedKeyObjects != null && _allowedKeyObjects.Count != 0;
                     bool hasForbidden = _forbiddenKeyObjects != null && _forbiddenKeyObjects.Count != 0;
@@ -2452,7 +2452,7 @@ namespace calravia.BabelFishReaderGUI
                             throw new BTException(string.Format(bfUtils.GetLocalizedString("UnableLoadHMZ", LocalizationContext.Exception), interchangeMHZPath), ex);
                     }
 
-                    _gatewayObjects = new List<calravia.common.babelfishreader.parse.Object>();
+                    _gatewayObjects = new List<Object>();
 
                     if (!_isGatewayPreSelected)
                     {
@@ -3569,7 +3569,7 @@ namespace calravia.BabelFishReaderGUI
         {
             try
             {
-                List<calravia.common.babelfishreader.parse.Object> selectedObjects = new List<Object>();
+                List<Object> selectedObjects = new List<Object>();
 
                 ListViewTag tag;
                 foreach (ListViewItem lvItem in listView.SelectedItems)
@@ -3608,7 +3608,7 @@ namespace calravia.BabelFishReaderGUI
             return Path.Combine(_draggedObjectFilePath, bfUtils.DRAGGED_OBJECTS_FILE_NAME_ROOT + "_" + Y + M + d + "_" + h + m + s + "." + ms + ".xml");
         }
 
-        private void DoBFDragDrop(List<calravia.common.babelfishreader.parse.Object> selectedObjects)
+        private void DoBFDragDrop(List<Object> selectedObjects)
         {
             if (selectedObjects == null)
                 return;
@@ -3646,7 +3646,7 @@ namespace calravia.BabelFishReaderGUI
             }
         }
 
-        private List<calravia.common.babelfishreader.parse.Object> GetSelectedObjects(GridEXSelectedItemCollection selectedItems)
+        private List<Object> GetSelectedObjects(GridEXSelectedItemCollection selectedItems)
         {
             try
             {
@@ -3665,7 +3665,7 @@ namespace calravia.BabelFishReaderGUI
                         objectIdList.Add(id);
                     }
                 }
-                List<calravia.common.babelfishreader.parse.Object> objList = new List<calravia.common.babelfishreader.parse.Object>();
+                List<Object> objList = new List<Object>();
                 foreach (int item in objectIdList)
                 {
                     objList.Add(_br.GetObject(item));
@@ -3763,7 +3763,7 @@ namespace calravia.BabelFishReaderGUI
         /// </summary>
         /// <param name="objects">the list of the objects</param>
         /// <param name="fileName">the file to create</param>
-        private void WriteObjectsOnXMLFile(List<calravia.common.babelfishreader.parse.Object> objects, String fileName)
+        private void WriteObjectsOnXMLFile(List<Object> objects, String fileName)
         {
             XmlTextWriter xw = null;
             try
@@ -3926,7 +3926,7 @@ namespace calravia.BabelFishReaderGUI
             if (_formClosedHandler != null)
                 _formClosedHandler();
             if (Directory.Exists(_iconPath))
-                calravia.common.utils.BTUtil.SafeDeleteDirectory(_iconPath);
+                BTUtil.SafeDeleteDirectory(_iconPath);
             GUIState = BabelFishGUIState.Closed;
             bfUtils.SafeDisposeImages(_iconPath);
             gridEX1.Dispose();
@@ -3934,7 +3934,7 @@ namespace calravia.BabelFishReaderGUI
             this.Dispose();
             Tp.Dispose();
             if (Directory.Exists(_templateTempFolder))
-                calravia.common.utils.BTUtil.SafeDeleteDirectory(_templateTempFolder);
+                BTUtil.SafeDeleteDirectory(_templateTempFolder);
             GC.Collect();
             GC.WaitForPendingFinalizers();
         }
